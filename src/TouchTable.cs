@@ -248,6 +248,7 @@ public class TouchTable : MonoBehaviour {
 			yield return null;
 			t += Time.deltaTime / duration;
 		}
+		objToShow.GetComponent<CanvasGroup> ().alpha = 1;
 	}
 
 	public void hideSlide(GameObject objToShow, float delay, float duration, int start, int end, string axe){
@@ -270,9 +271,7 @@ public class TouchTable : MonoBehaviour {
 		float endX = 0;
 		float endY = 0;
 		float t = 0;
-		// t is compared with duration but increases by deltaTime/duration, so a slide lasts
-		// duration squared seconds when duration is not 1.
-		while (t < duration) {
+		while (t < 1) {
 			float x;
 			float y;
 			if (axe == "x") {
@@ -321,7 +320,7 @@ public class TouchTable : MonoBehaviour {
 		float endX = 0;
 		float endY = 0;
 		float t = 0;
-		while (t < duration) {
+		while (t < 1) {
 			float x;
 			float y;
 			if (axe == "x") {
