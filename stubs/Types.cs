@@ -29,9 +29,8 @@ namespace UnityEngine {
 	public static class Time {
 
 		internal static double now;
+		internal static int frameCount;
 		public static float deltaTime { get; internal set; }
-		public static float time => (float) now;
-		public static int frameCount { get; internal set; }
 	}
 
 	public enum KeyCode { Escape, Alpha1, Alpha2, Alpha3, Alpha4 }
@@ -47,7 +46,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum CursorLockMode { None, Locked, Confined }
+	public enum CursorLockMode { None, Locked }
 
 	public static class Cursor {
 
