@@ -108,10 +108,11 @@ public static class Program {
 				Transform panel = table.transform.GetChild (i);
 				if (panel.gameObject.activeSelf) {
 					panels.Add (panel.gameObject.name + " " + vector (panel.localPosition) + " alpha " + number (panel.GetComponent<CanvasGroup> ().alpha));
-					foreach (Transform child in Enumerable.Range (0, panel.childCount).Select (panel.GetChild)) {
+					for (int j = 0; j < panel.childCount; j++) {
+						Transform child = panel.GetChild (j);
 						Image image = child.GetComponent<Image> ();
-						if (image || child.gameObject.activeSelf && child.gameObject.name.StartsWith ("Image")) {
-							images.Add (child.gameObject.name + " " + (image ? nameOf (image.sprite) : "at x " + number (child.localPosition.x)));
+						if (image && child.gameObject.activeSelf) {
+							images.Add (child.gameObject.name + " " + nameOf (image.sprite) + " at x " + number (child.localPosition.x));
 						}
 					}
 					Transform model = panel.Find ("artefact")?.Find ("artefact");

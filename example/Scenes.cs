@@ -66,11 +66,11 @@ public static class Scenes {
 		GameObject slideshow = make ("Slideshow", intro);
 		slideshow.AddComponent<Image> ();
 		set (slideshow.AddComponent<UIPanels> (), "animatedImages", true, "images", new[] { asset<Sprite> ("intro1"), asset<Sprite> ("intro2"), asset<Sprite> ("intro3") });
-		tableButton (touchTable, "Begin", intro, "currentPanel", intro, "switchPanel", true, "hideMethode", "alpha", "hidePanelDuration", 1f,
+		GameObject begin = tableButton (touchTable, "Begin", intro, "currentPanel", intro, "switchPanel", true, "hideMethode", "alpha", "hidePanelDuration", 1f,
 			"nextPanel", selection, "showMethode", "fromTop", "showPanelDelay", 10f, "showPanelDuration", 1f,
 			"toScreen", asset<VideoClip> ("introFilm"), "toScreenDelay", 1f, "audioToScreen", asset<AudioClip> ("introMusic"), "audioToScreenDelay", 1f,
 			"skipOption", true, "skipPanel", skipIntro);
-		clicks [find ("Begin")] += lightsManager.introduction;
+		clicks [begin] += lightsManager.introduction;
 		tableButton (touchTable, "Skip", skipIntro, "currentPanel", skipIntro, "switchPanel", true, "hideMethode", "toTop", "hidePanelDuration", 1f,
 			"nextPanel", selection, "showMethode", "alpha", "showPanelDuration", 1f, "isSkipPanel", true, "emptyVideo", empty, "lightsAnimator", lightsAnimator);
 
@@ -78,6 +78,7 @@ public static class Scenes {
 		GameObject[] artefactPanels = new GameObject[3];
 		for (int i = 0; i < 3; i++) {
 			images [i] = make ("Image" + (i + 1), selection, i == 0);
+			images [i].AddComponent<Image> ();
 			artefactPanels [i] = panel ("Artefact" + (i + 1), table, false);
 			GameObject holder = make ("artefact", artefactPanels [i]);
 			ArtefactPanel artefactPanel = holder.AddComponent<ArtefactPanel> ();
@@ -125,10 +126,11 @@ public static class Scenes {
 	}
 
 	/// <summary>A table button: its TouchTablePanel settings, and a click that hands it to the table.</summary>
-	private static void tableButton (TouchTable touchTable, string name, GameObject parent, params object[] settings){
+	private static GameObject tableButton (TouchTable touchTable, string name, GameObject parent, params object[] settings){
 		GameObject button = make (name, parent);
 		set (button.AddComponent<TouchTablePanel> (), settings);
 		clicks [button] = () => touchTable.toucheTable (button);
+		return button;
 	}
 
 	/// <summary>A table panel at rest at (0, -54).</summary>

@@ -5,6 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Scenes;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
@@ -20,10 +21,6 @@ public class ExhibitTests {
 		foreach (string line in lines) {
 			Program.run (line);
 		}
-	}
-
-	private static GameObject find (string name){
-		return Scenes.find (name);
 	}
 
 	private static Transform model (string artefactPanel){
@@ -71,7 +68,7 @@ public class ExhibitTests {
 	[InlineData ("toBottom", "fromBottom", 0, -54, 0, -54, 1, false)]
 	public void eachHideAndShowMethodMovesItsPanel (string hide, string show, double hiddenX, double hiddenY, double halfX, double halfY, double halfAlpha, bool moves){
 		run ("touch Start");
-		Scenes.set (find ("Begin").GetComponent<TouchTablePanel> (), "hideMethode", hide, "showMethode", show, "skipOption", false,
+		set (find ("Begin").GetComponent<TouchTablePanel> (), "hideMethode", hide, "showMethode", show, "skipOption", false,
 			"hidePanelDuration", 2f, "showPanelDelay", 0f, "showPanelDuration", 2f);
 		run ("touch Begin", "wait 1");
 		Transform intro = find ("Intro").transform, selection = find ("Selection").transform;
@@ -166,7 +163,7 @@ public class ExhibitTests {
 		selection ();
 		run ("touch Open", "wait 1");
 		if (axis != null) {
-			Scenes.set (model ("Artefact1").parent.Find (button).GetComponent<ArtefactRotationButtons> (), "axis", axis);
+			set (model ("Artefact1").parent.Find (button).GetComponent<ArtefactRotationButtons> (), "axis", axis);
 		}
 		run ("press " + button, "wait 0.95", "release " + button, "wait 1");
 		Vector3 angles = model ("Artefact1").localEulerAngles;
@@ -221,7 +218,7 @@ public class ExhibitTests {
 	[InlineData (false)]
 	public void theSlideshowStartsAgainWhenShownAndRunsOnlyWhenAnimated (bool animated){
 		SceneManager.LoadScene ("Exhibit");
-		Scenes.set (find ("Slideshow").GetComponent<UIPanels> (), "animatedImages", animated);
+		set (find ("Slideshow").GetComponent<UIPanels> (), "animatedImages", animated);
 		run ("wait 0.8");
 		Assert.Equal (animated ? "intro2" : null, sprite ());
 		Object.FindObjectOfType<TouchTable> ().restartExhibition ();
@@ -240,6 +237,6 @@ public class ExhibitTests {
 		GameManager first = Object.FindObjectOfType<GameManager> ();
 		SceneManager.LoadScene ("Exhibit");
 		Assert.Same (first, Object.FindObjectOfType<GameManager> ());
-		Assert.Single (Scenes.made, g => g && g.name == "GameManager");
+		Assert.Single (made, g => g && g.name == "GameManager");
 	}
 }
