@@ -14,6 +14,11 @@ public class ArtefactRotationButtons : MonoBehaviour, IPointerDownHandler, IPoin
 	private Coroutine rotation;
 
 	public void OnPointerDown(PointerEventData eventData){
+		// A second finger on the button replaces the turn that the first one started, so a release
+		// stops the only one.
+		if (rotation != null) {
+			StopCoroutine (rotation);
+		}
 		rotation = StartCoroutine (rotatationCoroutine ());
 	}
 

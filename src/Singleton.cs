@@ -24,7 +24,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 	}
 
 	public virtual void Awake(){
-		if (_instance == null) {
+		// Instance may have found this object already, before it woke.
+		if (_instance == null || _instance == this) {
 			_instance = this as T;
 			DontDestroyOnLoad (gameObject);
 		} else {

@@ -134,7 +134,7 @@ public class TouchTable : MonoBehaviour {
 		if(isSkipPanel){
 			StartCoroutine (videoShutDownCoroutine (empty));
 			StartCoroutine (audioShutDownCoroutine (false));
-			// Cancels the pending slide started with skipOption so that the skipped panel never
+			// Cancels the pending show started with skipOption so that the skipped panel never
 			// shows.
 			StopCoroutine (showCoroutineToSkip);
 			lightsAnimator.Play ("base");
@@ -143,11 +143,11 @@ public class TouchTable : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stops the screen video and audio, deactivates every child panel, then fades the default
-	/// panel in.
+	/// Stops the screen audio, deactivates every child panel, then fades the default panel in; the
+	/// default video goes on the screen once the fade, which clears the screen, has ended.
 	/// </summary>
 	public void restartExhibition(){
-		StartCoroutine (videoShutDownCoroutine (defaultVideo));
+		StartCoroutine (toScreenVideoCoroutine (defaultVideo, 1f));
 		StartCoroutine (audioShutDownCoroutine (false));
 		for (int i = 0; i < this.transform.childCount; i++) {
 			GameObject gameO = transform.GetChild (i).gameObject;
@@ -232,7 +232,12 @@ public class TouchTable : MonoBehaviour {
 		// the delay ends.
 		objToShow.GetComponent<CanvasGroup> ().alpha = 0;
 		objToShow.transform.localPosition = new Vector3 (0, -tableH, objToShow.transform.localPosition.z);
-		showCoroutine = StartCoroutine (showAlphaCoroutine (objToShow, delay, duration, skip));
+		if (skip) {
+			// Shows that can be skipped are tracked on their own so a skip step can stop them.
+			showCoroutineToSkip = StartCoroutine (showAlphaCoroutine (objToShow, delay, duration, skip));
+		} else {
+			showCoroutine = StartCoroutine (showAlphaCoroutine (objToShow, delay, duration, skip));
+		}
 	}
 
 	private IEnumerator showAlphaCoroutine(GameObject objToShow, float delay, float duration, bool skip){

@@ -95,9 +95,13 @@ public class ExhibitTests {
 		Assert.Contains ("audio narration playing", Program.describe ());
 	}
 
-	[Fact]
-	public void skipShowsTheNextPanelAtOnceAndCancelsThePendingSlide (){
-		run ("touch Start", "touch Begin", "wait 2");
+	[Theory]
+	[InlineData ("fromTop")]
+	[InlineData ("alpha")]
+	public void skipShowsTheNextPanelAtOnceAndCancelsThePendingShow (string show){
+		run ("touch Start");
+		set (find ("Begin").GetComponent<TouchTablePanel> (), "showMethode", show);
+		run ("touch Begin", "wait 2");
 		Assert.Equal (1, find ("SkipIntro").GetComponent<CanvasGroup> ().alpha);
 		run ("touch Skip");
 		Assert.True (find ("Selection").activeSelf);
@@ -105,6 +109,7 @@ public class ExhibitTests {
 		Assert.Contains ("lights: base", Program.describe ());
 		run ("wait 8.5");
 		Assert.Equal (-54, find ("Selection").transform.localPosition.y);
+		Assert.Equal (1, find ("Selection").GetComponent<CanvasGroup> ().alpha);
 		Assert.Contains ("audio -", Program.describe ());
 	}
 
@@ -151,21 +156,32 @@ public class ExhibitTests {
 		Assert.Equal (-10, model ("Artefact1").localEulerAngles.z);
 	}
 
-	/// <summary>Five degrees every 0.05 s while held, about the button's axis; any other axis is z.</summary>
+	/// <summary>
+	/// Five degrees every 0.05 s while held, about the button's axis; any other axis is z. Two fingers
+	/// on the button turn it no faster (the second one a frame later), and lifting them stops it.
+	/// </summary>
 	[Theory]
-	[InlineData ("TurnLeft", null, 0, -100, 0)]
-	[InlineData ("TurnRight", null, 0, 100, 0)]
-	[InlineData ("TiltBack", null, -100, 0, 0)]
-	[InlineData ("TiltForward", null, 100, 0, 0)]
-	[InlineData ("TurnLeft", "z", 0, 0, -100)]
-	[InlineData ("TurnRight", "", 0, 0, 100)]
-	public void holdingARotationButtonTurnsTheModelUntilRelease (string button, string axis, float x, float y, float z){
+	[InlineData ("TurnLeft", null, 1, 0, -100, 0)]
+	[InlineData ("TurnRight", null, 1, 0, 100, 0)]
+	[InlineData ("TiltBack", null, 1, -100, 0, 0)]
+	[InlineData ("TiltForward", null, 1, 100, 0, 0)]
+	[InlineData ("TurnLeft", "z", 1, 0, 0, -100)]
+	[InlineData ("TurnRight", "", 1, 0, 0, 100)]
+	[InlineData ("TurnRight", null, 2, 0, 105, 0)]
+	public void holdingARotationButtonTurnsTheModelUntilRelease (string button, string axis, int fingers, float x, float y, float z){
 		selection ();
 		run ("touch Open", "wait 1");
 		if (axis != null) {
 			set (model ("Artefact1").parent.Find (button).GetComponent<ArtefactRotationButtons> (), "axis", axis);
 		}
-		run ("press " + button, "wait 0.95", "release " + button, "wait 1");
+		for (int i = 0; i < fingers; i++) {
+			run ("press " + button);
+		}
+		run ("wait 0.95");
+		for (int i = 0; i < fingers; i++) {
+			run ("release " + button);
+		}
+		run ("wait 1");
 		Vector3 angles = model ("Artefact1").localEulerAngles;
 		Assert.Equal ((x, y, z), (angles.x, angles.y, angles.z));
 	}
@@ -180,6 +196,8 @@ public class ExhibitTests {
 		Assert.False (find ("TableScreenSaverOverlay").activeSelf);
 		Assert.True (find ("Intro").activeSelf);
 		Assert.False (find ("Selection").activeSelf);
+		run ("wait 1");
+		Assert.Contains ("screen: video loop", Program.describe ());
 	}
 
 	[Theory]
@@ -238,5 +256,18 @@ public class ExhibitTests {
 		SceneManager.LoadScene ("Exhibit");
 		Assert.Same (first, Object.FindObjectOfType<GameManager> ());
 		Assert.Single (made, g => g && g.name == "GameManager");
+	}
+
+	/// <summary>Read before it wakes, as another script's Awake may read it, the GameManager keeps itself.</summary>
+	[Fact]
+	public void aGameManagerReadBeforeItWakesIsKept (){
+		GameManager read = null;
+		Engine.AddScene ("ReadEarly", () => {
+			new GameObject ("GameManager").AddComponent<GameManager> ();
+			read = GameManager.Instance;
+		});
+		SceneManager.LoadScene ("ReadEarly");
+		Assert.True (read);
+		Assert.Same (read, Object.FindObjectOfType<GameManager> ());
 	}
 }
