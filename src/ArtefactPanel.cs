@@ -14,7 +14,7 @@ public class ArtefactPanel : MonoBehaviour {
 	void Start(){
 		GameObject artefact = transform.Find ("artefact").gameObject;
 		artefact.SetActive (false);
-		animator = artefact.GetComponent<Animator> ();;
+		animator = artefact.GetComponent<Animator> ();
 	}
 
 	public void showArtefact(){
@@ -47,10 +47,10 @@ public class ArtefactPanel : MonoBehaviour {
 	}
 
 	public void rotateRight(){
-		transform.Find ("artefact").gameObject.transform.Rotate (0, 0, 10);
+		transform.Find ("artefact").Rotate (0, 0, 10);
 	}
 
 	public void rotateLeft(){
-		transform.Find ("artefact").gameObject.transform.Rotate (0, 0, -10);
+		transform.Find ("artefact").Rotate (0, 0, -10);
 	}
 }

@@ -19,7 +19,7 @@ public class ArtefactRotationButtons : MonoBehaviour, IPointerDownHandler, IPoin
 		if (rotation != null) {
 			StopCoroutine (rotation);
 		}
-		rotation = StartCoroutine (rotatationCoroutine ());
+		rotation = StartCoroutine (rotationCoroutine ());
 	}
 
 	public void OnPointerUp(PointerEventData eventData){
@@ -27,7 +27,7 @@ public class ArtefactRotationButtons : MonoBehaviour, IPointerDownHandler, IPoin
 		StopCoroutine (rotation);
 	}
 
-	private IEnumerator rotatationCoroutine(){
+	private IEnumerator rotationCoroutine(){
 		while (true) {
 			yield return new WaitForSeconds (0.05f);
 			// Any direction other than "left" turns the positive way, and any axis other than "x"
