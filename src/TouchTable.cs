@@ -113,7 +113,7 @@ public class TouchTable : MonoBehaviour {
 			StartCoroutine (skipPanelDisplay (skipPanel, toSkipShowDelay, toSkipHideDuration));
 		}
 
-		// sceen video
+		// screen video
 		if (toScreen != null) {
 			StartCoroutine (toScreenVideoCoroutine (toScreen, toScreenDelay));
 		}
@@ -150,9 +150,9 @@ public class TouchTable : MonoBehaviour {
 		StartCoroutine (toScreenVideoCoroutine (defaultVideo, 1f));
 		StartCoroutine (audioShutDownCoroutine (false));
 		for (int i = 0; i < this.transform.childCount; i++) {
-			GameObject gameO = transform.GetChild (i).gameObject;
-			if (gameO != null) {
-				gameO.SetActive (false);
+			GameObject child = transform.GetChild (i).gameObject;
+			if (child != null) {
+				child.SetActive (false);
 			}
 		}
 		showAlpha (defaultPanel, 0f, 1f, false);
@@ -256,11 +256,11 @@ public class TouchTable : MonoBehaviour {
 		objToShow.GetComponent<CanvasGroup> ().alpha = 1;
 	}
 
-	public void hideSlide(GameObject objToShow, float delay, float duration, int start, int end, string axe){
-		hideCoroutine = StartCoroutine (hideSlideCoroutine (objToShow, delay, duration, start, end, axe));
+	public void hideSlide(GameObject objToHide, float delay, float duration, int start, int end, string axis){
+		hideCoroutine = StartCoroutine (hideSlideCoroutine (objToHide, delay, duration, start, end, axis));
 	}
 
-	private IEnumerator hideSlideCoroutine(GameObject objToMove, float delay, float duration, int start, int end, string axe){
+	private IEnumerator hideSlideCoroutine(GameObject objToMove, float delay, float duration, int start, int end, string axis){
 		if(objToMove.transform.Find ("artefact")){
 			objToMove.transform.Find ("artefact").gameObject.GetComponent<ArtefactPanel> ().hideArtefact ();
 		}
@@ -279,7 +279,7 @@ public class TouchTable : MonoBehaviour {
 		while (t < 1) {
 			float x;
 			float y;
-			if (axe == "x") {
+			if (axis == "x") {
 				x = Mathf.Lerp (start, end, t);
 				y = -tableH;
 				endX = end;
@@ -301,16 +301,16 @@ public class TouchTable : MonoBehaviour {
 		objToMove.SetActive (false);
 	}
 
-	public void showSlide(GameObject objToShow, float delay, float duration, int start, int end, string axe, bool skip){
+	public void showSlide(GameObject objToShow, float delay, float duration, int start, int end, string axis, bool skip){
 		if (skip) {
 			// Slides that can be skipped are tracked on their own so a skip step can stop them.
-			showCoroutineToSkip = StartCoroutine (showSlideCoroutine (objToShow, delay, duration, start, end, axe, skip));
+			showCoroutineToSkip = StartCoroutine (showSlideCoroutine (objToShow, delay, duration, start, end, axis, skip));
 		} else {
-			showCoroutine = StartCoroutine (showSlideCoroutine (objToShow, delay, duration, start, end, axe, skip));
+			showCoroutine = StartCoroutine (showSlideCoroutine (objToShow, delay, duration, start, end, axis, skip));
 		}
 	}
 
-	private IEnumerator showSlideCoroutine(GameObject objToMove, float delay, float duration, int start, int end, string axe, bool skip){	
+	private IEnumerator showSlideCoroutine(GameObject objToMove, float delay, float duration, int start, int end, string axis, bool skip){	
 		yield return new WaitForSeconds(delay);
 		if(objToMove.name != "SkipIntro"){
 			StartCoroutine (videoShutDownCoroutine (emptyVideo));
@@ -328,7 +328,7 @@ public class TouchTable : MonoBehaviour {
 		while (t < 1) {
 			float x;
 			float y;
-			if (axe == "x") {
+			if (axis == "x") {
 				x = Mathf.Lerp (start, end, t);
 				y = -tableH;
 				endX = end;
